@@ -1,0 +1,74 @@
+using UnityEngine;
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+public class ImageSpriteSearch : MonoBehaviour
+{
+    public string searchName;
+    public Sprite searchTargetSprite;
+    public List<Image> resultImages = new List<Image>();
+    public List<tk2dSprite> result2dSprite = new List<tk2dSprite>();
+    /// <summary>
+    /// Renames itself and survives scene loads, so one searcher can collect results across scenes.
+    /// </summary>
+    void Start()
+    {
+        gameObject.name = typeof(ImageSpriteSearch).ToString();
+        SetDontDestroyOnLoad();
+    }
+    void Update()
+    {
+    }
+    [ContextMenu("SearchImage")]
+    public void SearchImage()
+    {
+        if (searchTargetSprite != null)
+        {
+            searchName = searchTargetSprite.name;
+        }
+        // Only the image results are cleared here; result2dSprite is left as it was.
+        resultImages.Clear();
+        List<Image> g = GetImageList();
+        for (int i = 0; i < g.Count; i++)
+        {
+            // A null sprite also counts as a match, so images with no sprite always end up in the
+            // results.
+            if (g[i].sprite == searchTargetSprite || g[i].sprite == null || g[i].sprite.name == searchName)
+            {
+                resultImages.Add(g[i]);
+            }
+        }
+    }
+    public List<Image> GetImageList()
+    {
+        List<Image> g = new List<Image>();
+        g.AddRange((Image[])GameObject.FindObjectsOfType<Image>());
+        return g;
+    }
+
+    [ContextMenu("SearchTk2dSpriteSprite")]
+    public void SearchTk2dSpriteSprite()
+    {
+        // Collects every tk2dSprite in the loaded scenes with no filtering; searchName is not used
+        // here.
+        result2dSprite.Clear();
+        List<tk2dSprite> g = Get2dSpriteList();
+        Debug.Log("Count : " + g.Count);
+        for (int i = 0; i < g.Count; i++)
+        {
+            result2dSprite.Add(g[i]);
+        }
+    }
+    public List<tk2dSprite> Get2dSpriteList()
+    {
+        List<tk2dSprite> g = new List<tk2dSprite>();
+        g.AddRange((tk2dSprite[])GameObject.FindObjectsOfType<tk2dSprite>());
+        return g;
+    }
+    [ContextMenu("SetDontDestroyOnLoad")]
+    public void SetDontDestroyOnLoad()
+    {
+        GameObject.DontDestroyOnLoad(gameObject);
+    }
+
+}

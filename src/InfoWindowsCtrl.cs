@@ -1,0 +1,57 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class InfoWindowsCtrl : MonoBehaviour {
+	private static InfoWindowsCtrl sington;
+	public Text info;
+	public Transform body;
+	public GameObject messTarget;
+	public string messFunction;
+	public string noFunction;
+	public GameObject ok  ;
+	public GameObject yes ;
+	public GameObject no  ;
+	public void OnYes()
+	{
+		messTarget.SendMessage (messFunction);
+		Destroy (gameObject);
+	}
+	public void OnNo()
+	{
+		// An empty nofunction makes No just close the dialog.
+		if (noFunction != string.Empty) {
+			messTarget.SendMessage (noFunction);
+		}
+		Destroy (gameObject);
+	}
+	/// <summary>
+	/// Only one dialog is kept: any existing one is destroyed first. A "FWindow" object must exist
+	/// in the scene to hold it.
+	/// </summary>
+	public static void AddInfo(GameObject target,string info,string yesFunction = "",  bool isTip = false,string nofunction = "")
+	{
+		if (sington != null) {
+			Destroy (sington.gameObject);
+		}
+		sington = ((GameObject)Instantiate (Resources.Load ("Dialog"))).GetComponent<InfoWindowsCtrl>();
+		sington.transform.parent = GameObject.Find ("FWindow").transform;
+		sington.transform.localScale = Vector3.one;
+		sington.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
+		sington.info.text = info;
+		sington.messTarget = target;
+		sington.messFunction = yesFunction;
+		sington.noFunction = nofunction;
+		// Buttons are hidden by zero scale, not deactivation. A tip shows only OK, otherwise Yes
+		// and No.
+		if (isTip) {
+			sington.ok.transform.localScale = new Vector3 (1,1,1);
+			sington.yes.transform.localScale = new Vector3 (0,0,0);
+			sington.no.transform.localScale = new Vector3 (0,0,0);
+				
+		} else {
+			sington.ok.transform.localScale = new Vector3 (0,0,0);
+			sington.yes.transform.localScale = new Vector3 (1,1,1);
+			sington.no.transform.localScale = new Vector3 (1,1,1);
+		}
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class SpecialOfferButton : ZallalinComponent
+{
+    public string key;
+    public int AddCoin;
+    public bool removeAd;
+
+    public void ClickBuy()
+    {
+        ZallalinSDK.Instance().BillItem(this, key);
+    }
+
+    /// <summary>
+    /// Coins are granted before the ads are closed, and the panel is hidden last.
+    /// </summary>
+    public override void BuySucceeded()
+    {
+        Main.GetSingle().GainCoin(AddCoin, true);
+        Debug.Log("BuyOK");
+        // Only offers marked removeAd stop interstitials.
+        if (removeAd)
+        {
+            ZallalinSDK.Instance().CloseAdMobeInterstitialAllTheTime();
+        }
+        UITween.HideTween("SpecialPanel");
+    }
+}

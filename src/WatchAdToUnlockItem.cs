@@ -1,0 +1,106 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// This dialog offers buying an item or unlocking it by watching a rewarded video. Like
+/// InfoWindowsCtrl, only one exists at a time.
+/// </summary>
+public class WatchAdToUnlockItem : TrimcoComponent {
+	private static WatchAdToUnlockItem sington;
+	public Text info;
+	public Transform body;
+	public GameObject messTarget;
+	public string buyFunction;
+	public string watchadFunction;
+	public Text itembuyText;
+	
+	public static string noAdsAvailable = "No Ad Available.\nPlease check your internet connection.";
+	
+	public Image buttonimage;
+	public Sprite noad;
+	public Sprite havead;
+	
+
+	public void OnBuy()
+	{
+		messTarget.SendMessage (buyFunction);
+		Destroy (gameObject);
+	}
+	void Update()
+	{
+		// Polled every frame so the button sprite follows ad availability.
+		if(TrimcoSDK.Instance().IsRewardUnityVideoAdReady())
+		{
+			buttonimage.sprite = havead;
+
+			
+		}
+		else
+		{
+			buttonimage.sprite = noad;
+		}
+	}
+	public void OnWatchAd()
+	{
+		// An empty watchadFunction makes the watch button do nothing.
+		if (watchadFunction != string.Empty) {
+					if(TrimcoSDK.Instance().IsRewardUnityVideoAdReady())
+					{
+						TrimcoSDK.Instance().WatchRewardUnityVideoAd(this);
+					}
+					else
+					{
+						// A tip-only dialog with no Yes target, shown when no ad is ready.
+						InfoWindowsCtrl.AddInfo(this.gameObject,noAdsAvailable,string.Empty,true);
+					}
+		}
+	}
+
+	/// <summary>
+	/// The reward message is sent only after the ad completes, then the dialog closes.
+	/// </summary>
+	public override void OnUnityVideoAdCompleted ()
+	{
+		
+
+		messTarget.SendMessage (watchadFunction);
+		Destroy (gameObject);
+	}
+	
+	public GameObject okButton;
+	public GameObject buy  ;
+	public GameObject watchAD ;
+	public GameObject watchADcopy ;
+
+	public void Close ()
+	{
+		Destroy (gameObject);
+	}
+	public static void AddInfo(GameObject target,string info,string itemtext = "",string buyFunction = "",  string watchadFunction = "",bool istip = false)
+	{
+		if (sington != null) {
+			Destroy (sington.gameObject);
+		}
+		// Needs an "FWindow" object in the scene as parent.
+		sington = ((GameObject)Instantiate (Resources.Load ("WatchAdToUnlockItem"))).GetComponent<WatchAdToUnlockItem>();
+		sington.transform.parent = GameObject.Find ("FWindow").transform;
+		sington.transform.localScale = Vector3.one;
+		sington.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
+		sington.info.text = info;
+		sington.itembuyText.text = itemtext;
+		sington.messTarget = target;
+		sington.buyFunction = buyFunction;
+		sington.watchadFunction = watchadFunction;
+		// Without istip, the buttons keep the prefab's own state.
+		if (istip) {
+			sington.okButton.SetActive(true);
+			sington.buy.transform.localScale  = new Vector3(0,0,0);
+			sington.watchAD.transform.localScale  =  new Vector3(0,0,0); 
+
+
+
+			
+		}
+	}
+	
+}
