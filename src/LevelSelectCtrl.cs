@@ -15,9 +15,8 @@ public class LevelSelectCtrl : MonoBehaviour {
 		{
 			curLevel =1;
 		}
-		// Indexes the array by level number, which runs one past its zero-based position, so it
-		// needs more items than the highest level.
-		leveItems[curLevel].levelbg.gameObject.SetActive(true);
+		// LevelItem numbers its level from its zero-based position plus one, so level n is item n - 1.
+		leveItems[curLevel - 1].levelbg.gameObject.SetActive(true);
 		preLevel = curLevel;
 		getstarCount();
 	}
@@ -48,8 +47,8 @@ public class LevelSelectCtrl : MonoBehaviour {
 			}
 			else
 			{
-				this.leveItems[preLevel].levelbg.gameObject.SetActive(false);
-				this.leveItems[curLevel].levelbg.gameObject.SetActive(true);
+				this.leveItems[preLevel - 1].levelbg.gameObject.SetActive(false);
+				this.leveItems[curLevel - 1].levelbg.gameObject.SetActive(true);
 				preLevel = curLevel;
 
 			}

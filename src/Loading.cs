@@ -105,7 +105,7 @@ public class Loading : MonoBehaviour {
 	/// Normal loads without an ad skip the overlay and load at once. Otherwise a persistent Loading
 	/// prefab is spawned and drives the load from Update after showLoadingDelay seconds.
 	/// </summary>
-	public static void LoadScene(string loadingTargetSceneValue, LoadingType loadingTypeValue, System.Action callback = null,float showLoadingDelay = 0, bool showInterstialAd = false)
+	public static void LoadScene(string loadingTargetSceneValue, LoadingType loadingTypeValue = LoadingType.Async, System.Action callback = null,float showLoadingDelay = 0, bool showInterstialAd = false)
 	{
 		// Resets game time scale, since the delay countdowns use Time.deltaTime.
 		TimeManager.scale = 1;

@@ -43,10 +43,12 @@ public class _Setting : MonoBehaviour
 		if(buttonControl.isOn == true)
 		{
 			ControlItem.GetInstance().now_type = GameControlType.ButtonControl;
+			PlayerPrefs.SetInt("CtrlType", (int)GameControlType.ButtonControl);
 		}
 		else if(tiltControl.isOn == true)
 		{
 			ControlItem.GetInstance().now_type = GameControlType.TiltControl;
+			PlayerPrefs.SetInt("CtrlType", (int)GameControlType.TiltControl);
 		}
 	}
 

@@ -1,0 +1,7 @@
+/// <summary>
+/// The kind of menu a GameUImenuAdjust lays out.
+/// </summary>
+public enum MenuType
+{
+    Normal
+}
