@@ -1,12 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// A named show/hide animation of a UI element: Show moves it to showTargetPosition at showScale, Hide to
-/// hideTargetPosition at hideScale. It runs on unscaled time, so it plays while the game is paused.
+/// A named show/hide animation of a UI element: Show scales it to showScale, Hide to hideScale; with
+/// movePosition they also move it to showTargetPosition or hideTargetPosition. It runs on unscaled time, so
+/// it plays while the game is paused.
 /// </summary>
 public class UITween : MonoBehaviour
 {
     public string tweenName;
+    public bool movePosition;
     public Vector3 showTargetPosition;
     public Vector3 hideTargetPosition;
     public Vector3 showScale = Vector3.one;
@@ -88,7 +90,10 @@ public class UITween : MonoBehaviour
 
     void Apply(float t)
     {
-        transform.localPosition = Vector3.Lerp(fromPosition, isShow ? showTargetPosition : hideTargetPosition, t);
+        if (movePosition)
+        {
+            transform.localPosition = Vector3.Lerp(fromPosition, isShow ? showTargetPosition : hideTargetPosition, t);
+        }
         transform.localScale = Vector3.Lerp(fromScale, isShow ? showScale : hideScale, t);
         if (t >= 1)
         {
