@@ -81,7 +81,7 @@ public class LevelSelectTests : GameTest
         select.OnLevel(select.leveItems[19]);
         Assert.True(select.leveItems[19].levelbg.gameObject.activeSelf);
         Assert.False(select.leveItems[0].levelbg.gameObject.activeSelf);
-        Assert.Null(Loading.GetInstance());
+        Assert.True(Loading.GetInstance() == null);
         select.OnLevel(select.leveItems[19]);
         Assert.Equal(20, Main.GetSingle().nowlevel);
         RunUntil(() => Application.loadedLevelName == "InGame");

@@ -1,0 +1,160 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class DialogStoreTests : GameTest
+{
+    [Fact]
+    public void InfoDialogShowsOneAtATimeAndSendsItsAnswers()
+    {
+        GameObject window = Obj("FWindow");
+        Receiver target = Add<Receiver>("Target");
+        InfoWindowsCtrl.AddInfo(target.gameObject, "first", "Yes");
+        InfoWindowsCtrl.AddInfo(target.gameObject, "Sure?", "Yes", false, "No");
+        Engine.Frame();
+        InfoWindowsCtrl info = Object.FindObjectOfType<InfoWindowsCtrl>();
+        Assert.Single(Object.FindObjectsOfType<InfoWindowsCtrl>());
+        Assert.Equal(window.transform, info.transform.parent);
+        Assert.Equal("Sure?", info.info.text);
+        Assert.Equal(Vector3.zero, info.ok.transform.localScale);
+        Assert.Equal(Vector3.one, info.yes.transform.localScale);
+        info.OnNo();
+        Engine.Frame();
+        Assert.True(info == null);
+        InfoWindowsCtrl.AddInfo(target.gameObject, "tip", "Yes", true);
+        info = Object.FindObjectOfType<InfoWindowsCtrl>();
+        Assert.Equal(Vector3.one, info.ok.transform.localScale);
+        Assert.Equal(Vector3.zero, info.no.transform.localScale);
+        info.OnYes();
+        Assert.Equal(new[] { "No", "Yes" }, target.got);
+    }
+
+    [Fact]
+    public void WatchAdDialogBuysOrSaysNoAdIsReady()
+    {
+        Obj("FWindow");
+        Receiver target = Add<Receiver>("Target");
+        WatchAdToUnlockItem.AddInfo(target.gameObject, "Unlock?", "500", "Buy", "Watch");
+        WatchAdToUnlockItem offer = Object.FindObjectOfType<WatchAdToUnlockItem>();
+        Assert.Equal("500", offer.itembuyText.text);
+        Engine.Frames(2);
+        Assert.Equal(offer.noad, offer.buttonimage.sprite);
+        offer.OnWatchAd();
+        Assert.Equal(WatchAdToUnlockItem.noAdsAvailable, Object.FindObjectOfType<InfoWindowsCtrl>().info.text);
+        Assert.Empty(target.got);
+        offer.OnBuy();
+        Assert.Equal(new[] { "Buy" }, target.got);
+        WatchAdToUnlockItem.AddInfo(target.gameObject, "Unlock?", "500", "Buy", "Watch");
+        offer = Object.FindObjectOfType<WatchAdToUnlockItem>();
+        offer.OnUnityVideoAdCompleted();
+        Engine.Frame();
+        Assert.Equal(new[] { "Buy", "Watch" }, target.got);
+        Assert.True(offer == null);
+    }
+
+    [Fact]
+    public void StoreAndSpecialOfferPayOnlyWhenBillingSucceeds()
+    {
+        Obj("FWindow");
+        bool closed = false;
+        StoreControl.ShowStore(() => closed = true);
+        StoreControl store = Object.FindObjectOfType<StoreControl>();
+        Assert.Equal("FWindow", store.transform.parent.name);
+        store.CloseStore();
+        Assert.True(closed);
+        Obj("Special").AddComponent<UITween>().tweenName = "SpecialPanel";
+        Add<SpecialOffer>("Offer").Init();
+        Assert.True(Tween("SpecialPanel").isShow);
+        SpecialOfferButton button = Add<SpecialOfferButton>("Buy");
+        button.key = "coins_remove_ads";
+        button.AddCoin = 20000;
+        button.removeAd = true;
+        int coins = Main.GetSingle().coin;
+        button.ClickBuy();
+        Assert.Equal("coins_remove_ads", ZallalinSDK.Instance().billRequests[0]);
+        Assert.Equal(coins, Main.GetSingle().coin);
+        button.BuySucceeded();
+        Assert.Equal(coins + 20000, Main.GetSingle().coin);
+        Assert.True(ZallalinSDK.Instance().interstitialsClosed);
+        Assert.False(Tween("SpecialPanel").isShow);
+        Dock dock = Add<Dock>("Dock");
+        dock.Show();
+        dock.gameObject.SetActive(false);
+        dock.Show();
+        Assert.False(dock.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void MenusAreLaidOutForTheRemoveAdsState()
+    {
+        GameUImenuAdjust menu = Add<GameUImenuAdjust>("Menu");
+        menu.adjustType = AjustType.Horizontal;
+        menu.removeAdsRectTransform = Obj("RemoveAds");
+        menu.buttonList = new[] { Add<GameUImenuAdjustElement>("A"), Add<GameUImenuAdjustElement>("B"), Add<GameUImenuAdjustElement>("C") };
+        menu.buttonList[0].size = new Vector3(100, 50, 0);
+        menu.buttonList[1].size = new Vector3(80, 50, 0);
+        menu.buttonList[2].size = new Vector3(80, 50, 0);
+        menu.normalStartPosition = new Vector3(0, 10, 0);
+        menu.normalStateInterval = new Vector3(-10, 0, 0);
+        menu.hasRemoveAdsStartPosition = new Vector3(50, 0, 0);
+        menu.hasRemoveAdsStateInterval = new Vector3(20, 0, 0);
+        Engine.Frame();
+        Assert.Equal(new Vector3(-100, 10, 0), menu.buttonList[1].transform.localPosition);
+        Assert.Equal(new Vector3(-190, 10, 0), menu.buttonList[2].transform.localPosition);
+        Assert.True(menu.removeAdsRectTransform.activeSelf);
+        ZallalinSDKManager.GetInstance().SetHasBuyRemoveAds();
+        Assert.False(menu.removeAdsRectTransform.activeSelf);
+        Assert.Equal(new Vector3(160, 0, 0), menu.buttonList[1].transform.localPosition);
+        Assert.True(ZallalinSDK.Instance().interstitialsClosed);
+    }
+
+    [Fact]
+    public void CoinRewardsAddCoinsAndCountUp()
+    {
+        RewardResponses reward = Add<RewardResponses>("Reward");
+        reward.gameObject.AddComponent<AudioSource>();
+        reward.DesiredMoney = new[] { Txt("Money", null, "200"), Txt("Award", null, "1000") };
+        reward.TargetText = Txt("Target", null, "0");
+        Main.GetSingle().coin = 0;
+        reward.CoinReward(100);
+        Assert.Equal(100, Main.GetSingle().coin);
+        Main.GetSingle().nowlevelIsAwardLevel = true;
+        TimeManager.scale = 0;
+        reward.CoinRewardWithAnim();
+        Assert.Equal(1300, Main.GetSingle().coin);
+        Assert.Equal(1, TimeManager.scale);
+        Engine.RunFor(0.5f);
+        int halfway = int.Parse(reward.TargetText.text);
+        Assert.InRange(halfway, 300, 700);
+        Engine.RunFor(0.6f);
+        Assert.Equal(0, TimeManager.scale);
+        Assert.False(reward.gameObject.activeSelf);
+        Assert.InRange(int.Parse(reward.TargetText.text), 1000, 1020);
+    }
+
+    [Fact]
+    public void TipsShowInTheTipPanelOrAModalDialogThatReEnablesTheButtons()
+    {
+        MenuTipInfo tip = Add<MenuTipInfo>("Tip");
+        tip.infoTextMesh = Txt("Text");
+        tip.infoTween = tip.gameObject.AddComponent<UITween>();
+        tip.ShowTip("Hello");
+        Assert.Equal("Hello", tip.infoTextMesh.text);
+        Assert.True(tip.infoTween.isShow);
+        GameObject lose = Obj("Lose");
+        lose.SetActive(false);
+        pausemenu menu = lose.AddComponent<pausemenu>();
+        menu.levelButtons.Add(Add<Button>("Retry"));
+        BoatUnlockPrices.GetInstance().deathCount = 2;
+        menu.CheckIfShowEnouthCashToBuyNewBoat();
+        Assert.False(menu.levelButtons[0].enabled);
+        Engine.RunFor(2.1f);
+        Dialog.GetDialogWithoutCreate().OnOk();
+        Assert.True(menu.levelButtons[0].enabled);
+        menu.tipInfo = tip;
+        BoatUnlockPrices.GetInstance().deathCount = 2;
+        menu.CheckIfShowEnouthCashToBuyNewBoat();
+        Engine.RunFor(2.1f);
+        Assert.Equal("You'd better buy a new jet ski to try again.", tip.infoTextMesh.text);
+    }
+}
