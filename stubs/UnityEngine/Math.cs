@@ -118,11 +118,12 @@ namespace UnityEngine
                     ey = (float)Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y)) * Mathf.Rad2Deg;
                     ez = (float)Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z)) * Mathf.Rad2Deg;
                 }
-                return new Vector3(Mathf.Repeat(ex, 360), Mathf.Repeat(ey, 360), Mathf.Repeat(ez, 360));
+                return new Vector3(Angle360(ex), Angle360(ey), Angle360(ez));
             }
             set { this = Euler(value); }
         }
 
+        static float Angle360(float a) { a = Mathf.Repeat(a, 360); return a > 359.9999f ? 0 : a; }
         public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
         public static Quaternion LookRotation(Vector3 forward, Vector3 up)
         {

@@ -34,6 +34,8 @@ public abstract class GameTest
     protected static void Menu(object target, string method) { target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, null); }
     protected static UITween Tween(string name) { return Array.Find(UnityEngine.Object.FindObjectsOfType<UITween>(), t => t.tweenName == name); }
 
+    protected static float Angle(Vector3 a, Vector3 b) { return (float)Math.Acos(Mathf.Clamp(Vector3.Dot(a.normalized, b.normalized), -1, 1)) * Mathf.Rad2Deg; }
+
     protected static void RunUntil(Func<bool> done, float maxSeconds = 30)
     {
         for (float t = 0; !done(); t += 1 / 60f)
