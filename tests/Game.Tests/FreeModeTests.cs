@@ -42,7 +42,7 @@ public class FreeModeTests : GameTest
         GameRunCtrl game = StartFreeMode();
         Assert.Equal("Level100", Application.loadedLevelName);
         Assert.True(game.inFreeMode);
-        Assert.Null(CircleEndTrigger.GetSingle());
+        Assert.True(CircleEndTrigger.GetSingle() == null);
         Assert.False(game.map.activeSelf);
         Assert.Equal(Vector3.zero, game.cirlceGradeInfos.localScale);
         Assert.Equal(Vector3.one, game.cirlceScoreInfos.localScale);
