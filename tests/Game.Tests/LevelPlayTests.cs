@@ -152,10 +152,13 @@ public class LevelPlayTests : GameTest
     [InlineData("OnGarage", "Garage")]
     [InlineData("GoMain", "gamecover")]
     [InlineData("skipnextlevel", "InGame")]
+    [InlineData("NextLevel", "Garage")]
     public void LeavingOrRetryingLoadsTheSceneThroughTheLoadingOverlay(string handler, string scene)
     {
         GameRunCtrl game = StartLevel(1);
-        Menu(game, handler);
+        UnityEngine.UI.Button next = Add<UnityEngine.UI.Button>("Next");
+        if (handler == "NextLevel") game.NextLevel(next); else Menu(game, handler);
+        Assert.Equal(handler != "NextLevel", next.enabled);
         Assert.NotNull(Loading.GetInstance());
         RunUntil(() => game == null && Application.loadedLevelName == scene);
         Assert.Equal(handler == "skipnextlevel" ? 2 : 1, Main.GetSingle().nowlevel);

@@ -13,6 +13,15 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void EveryResourceLoadsAndInstantiates()
+    {
+        string root = System.IO.Path.Combine(Engine.DataPath, "Resources");
+        foreach (string file in System.IO.Directory.GetFiles(root, "*.json", System.IO.SearchOption.AllDirectories))
+            Assert.NotNull(Object.Instantiate(Resources.Load(System.IO.Path.ChangeExtension(System.IO.Path.GetRelativePath(root, file), null).Replace('\\', '/'))));
+        Assert.Equal(8, LayerMask.NameToLayer("Yatch"));
+    }
+
+    [Fact]
     public void CoverButtonsActOnTheSecondTap()
     {
         GameCover cover = Add<GameCover>("Cover");
