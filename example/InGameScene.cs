@@ -17,7 +17,7 @@ public static class InGameScene
         new GameObject("LevelPrefabMaker").AddComponent<LevelPrefabMaker>();
 
         GameObject boatObject = new GameObject("Boat") { layer = LayerMask.NameToLayer("Yatch") };
-        boatObject.AddComponent<Rigidbody>().useGravity = false;
+        boatObject.AddComponent<Rigidbody>();
         boatObject.AddComponent<BoxCollider>().size = new Vector3(1, 1, 2);
         DW_BoatController boat = boatObject.AddComponent<DW_BoatController>();
 

@@ -12,25 +12,20 @@ namespace UnityEngine
         UpArrow, DownArrow, RightArrow, LeftArrow, RightShift, LeftShift, RightControl, LeftControl
     }
 
-    public class AudioClip : Object { }
-
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public bool mute, loop, playOnAwake = true;
         public float volume = 1, pitch = 1;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
     }
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000;
+        public float fieldOfView = 60, farClipPlane = 1000;
         public float aspect = (float)Screen.width / Screen.height;
         public float[] layerCullDistances = new float[32];
-        public static Camera main { get { foreach (Camera c in Object.FindObjectsOfType<Camera>()) if (c.CompareTag("MainCamera")) return c; return null; } }
         /// <summary>A plain perspective projection onto a Screen.width x Screen.height screen.</summary>
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
@@ -45,8 +40,6 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public LightShadows shadows;
-        public float intensity = 1;
-        public Color color = Color.white;
     }
 
     public class Material : Object
@@ -70,7 +63,7 @@ namespace UnityEngine
         public bool isPartOfStaticBatch { get; internal set; }
     }
     public class MeshRenderer : Renderer { }
-    public class TrailRenderer : Renderer { public float time = 5; }
+    public class TrailRenderer : Renderer { }
 
     public class Canvas : Behaviour { }
     public class Sprite : Object
@@ -88,8 +81,6 @@ namespace UnityEngine
     {
         public static Color color;
         public static void DrawIcon(Vector3 center, string name) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
-        public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 
     public static class StaticBatchingUtility
@@ -103,12 +94,4 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class ContextMenuAttribute : Attribute { public ContextMenuAttribute(string itemName) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class Header : Attribute { public Header(string header) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 }

@@ -33,13 +33,6 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) { return Cloner.Instantiate(original); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Instantiate(original); }
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            Object clone = Cloner.Instantiate(original);
-            GameObject go = clone is Component c ? c.gameObject : (GameObject)clone;
-            go.transform.SetParent(parent, false);
-            return clone;
-        }
         public static void Destroy(Object obj, float t = 0f) { Engine.ScheduleDestroy(obj, t); }
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
@@ -71,12 +64,7 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] componentTypes) : this(name, true)
-        {
-            foreach (Type t in componentTypes) AddComponent(t);
-        }
         internal GameObject(string name, bool register)
         {
             this.name = name;
@@ -93,7 +81,6 @@ namespace UnityEngine
         {
             get { return activeSelfFlag && !destroyed && (transformComponent.parent is null || transformComponent.parent.gameObject.activeInHierarchy); }
         }
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {
@@ -146,7 +133,6 @@ namespace UnityEngine
             return null;
         }
         public T GetComponent<T>() { foreach (Component c in components) if (c is T t && Alive(c)) return t; return default(T); }
-        public T[] GetComponents<T>() { return components.Where(c => Alive(c)).OfType<T>().ToArray(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
@@ -189,7 +175,6 @@ namespace UnityEngine
         {
             return Engine.objects.Where(go => Alive(go) && go.activeInHierarchy && go.tag == tag).ToArray();
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
     }
 
     public class Component : Object
@@ -201,13 +186,10 @@ namespace UnityEngine
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
         public void SendMessage(string methodName) { owner.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-        public bool CompareTag(string t) { return owner.tag == t; }
     }
 
     public class Behaviour : Component
@@ -234,13 +216,10 @@ namespace UnityEngine
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waiting;
         internal float resumeAt;
-        internal bool realtime;
         internal bool done;
     }
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public sealed class WaitForSecondsRealtime : YieldInstruction { internal float seconds; public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; } }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
 
     public class MonoBehaviour : Behaviour
     {
@@ -257,8 +236,6 @@ namespace UnityEngine
 
         public static void print(object message) { Debug.Log(message); }
         public void Invoke(string methodName, float time) { invokes.Add(new KeyValuePair<string, float>(methodName, Time.time + time)); }
-        public bool IsInvoking(string methodName) { return invokes.Any(i => i.Key == methodName); }
-        public void CancelInvoke() { invokes.Clear(); }
         public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.Key == methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -269,7 +246,5 @@ namespace UnityEngine
             Engine.StepCoroutine(co);
             return co;
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) { routine.done = true; coroutines.Remove(routine); } }
-        public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.done = true; coroutines.Clear(); }
     }
 }

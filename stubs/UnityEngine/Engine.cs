@@ -253,7 +253,7 @@ namespace UnityEngine
             {
                 if (co.waiting is Coroutine inner && !inner.done) return;
                 if (co.waiting is AsyncOperation op && !op.isDone) return;
-                if (co.waiting is YieldInstruction && (co.realtime ? Time.unscaledTime : Time.time) < co.resumeAt) return;
+                if (co.waiting is YieldInstruction && Time.time < co.resumeAt) return;
                 co.waiting = null;
             }
             while (co.stack.Count > 0)
@@ -262,8 +262,7 @@ namespace UnityEngine
                 if (!top.MoveNext()) { co.stack.Pop(); continue; }
                 object y = top.Current;
                 if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
-                if (y is WaitForSeconds w) { co.waiting = w; co.realtime = false; co.resumeAt = Time.time + w.seconds; }
-                else if (y is WaitForSecondsRealtime r) { co.waiting = r; co.realtime = true; co.resumeAt = Time.unscaledTime + r.seconds; }
+                if (y is WaitForSeconds w) { co.waiting = w; co.resumeAt = Time.time + w.seconds; }
                 else if (y is Coroutine || y is AsyncOperation) co.waiting = y;
                 return;
             }
@@ -281,18 +280,15 @@ namespace UnityEngine
         public static float unscaledTime { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale = 1;
-        public static float fixedDeltaTime = 0.02f;
     }
 
     public static class Input
     {
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0; }
-        public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
     }
 
     public enum EventType { MouseDown, MouseUp, MouseMove, MouseDrag, KeyDown, KeyUp, ScrollWheel, Repaint, Layout }
@@ -323,7 +319,6 @@ namespace UnityEngine
         internal bool additive;
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation = true;
     }
 
     public static class Application
@@ -332,16 +327,12 @@ namespace UnityEngine
         public static string loadedLevelName { get; internal set; } = "";
         public static int loadedLevel { get { return sceneOrder.IndexOf(loadedLevelName); } }
         public static RuntimePlatform platform { get { return Engine.Platform; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
-        public static int targetFrameRate = -1;
         public static void LoadLevel(string name) { Engine.RequestLoad(name, null); }
         public static void LoadLevel(int index) { Engine.RequestLoad(sceneOrder[index], null); }
         public static AsyncOperation LoadLevelAsync(string name) { AsyncOperation op = new AsyncOperation(); Engine.RequestLoad(name, op); return op; }
         public static void LoadLevelAdditive(string name) { Engine.RequestLoad(name, new AsyncOperation { additive = true }); }
         public static AsyncOperation LoadLevelAdditiveAsync(string name) { AsyncOperation op = new AsyncOperation { additive = true }; Engine.RequestLoad(name, op); return op; }
         public static void Quit() { Engine.QuitRequested = true; }
-        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
     }
 
     public static class Screen
@@ -353,8 +344,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Engine.LogHandler?.Invoke(message?.ToString()); }
-        public static void LogWarning(object message) { Log(message); }
         public static void LogError(object message) { Engine.Errors.Add(message?.ToString()); Log(message); }
-        public static void LogException(Exception e) { LogError(e.ToString()); }
     }
 }

@@ -45,17 +45,12 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic;
-        public bool useGravity = true;
-        public float mass = 1;
-        public float drag;
         public Vector3 velocity;
-        public Vector3 angularVelocity;
     }
 
     public struct RaycastHit
     {
         public Vector3 point;
-        public Vector3 normal;
         public float distance;
         public Collider collider;
         public Transform transform { get { return collider == null ? null : collider.transform; } }
@@ -63,7 +58,6 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = -5;
         internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         static List<Collider> LiveColliders()
@@ -118,9 +112,6 @@ namespace UnityEngine
             if (rb != null && rb.gameObject != self.gameObject) Engine.SendPhysicsMessage(rb.gameObject, message, other);
         }
 
-        public static bool Linecast(Vector3 start, Vector3 end) { return Linecast(start, end, out _, DefaultRaycastLayers); }
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask) { return Linecast(start, end, out _, layerMask); }
-        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo) { return Linecast(start, end, out hitInfo, DefaultRaycastLayers); }
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask)
         {
             hitInfo = new RaycastHit();
@@ -176,7 +167,6 @@ namespace UnityEngine
             foreach (var p in Names()) if (p.Value == layerName) return p.Key;
             return -1;
         }
-        public static string LayerToName(int layer) { return Names().TryGetValue(layer, out string n) ? n : ""; }
         public static int GetMask(params string[] layerNames)
         {
             int m = 0;

@@ -1,6 +1,5 @@
-// Stand-in for Unity's UI (UnityEngine.UI) and UnityEngine.Events: components with their fields only;
-// a click is the host calling the handler a scene wires to the button. Not Unity's code.
-using System.Collections.Generic;
+// Stand-in for Unity's UI (UnityEngine.UI) and UnityEngine.Events (only imported by the game): components
+// with their fields only; a click is the host calling the handler a scene wires to the button.
 
 namespace UnityEngine.UI
 {
@@ -20,14 +19,8 @@ namespace UnityEngine.UI
     {
         public string text = "";
     }
-    public class Selectable : Behaviour
-    {
-        public bool interactable = true;
-    }
-    public class Button : Selectable
-    {
-        public Events.UnityEvent onClick = new Events.UnityEvent();
-    }
+    public class Selectable : Behaviour { }
+    public class Button : Selectable { }
     public class Toggle : Selectable
     {
         public bool isOn;
@@ -43,11 +36,4 @@ namespace UnityEngine.UI
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public class UnityEvent
-    {
-        readonly List<UnityAction> listeners = new List<UnityAction>();
-        public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
-    }
 }
