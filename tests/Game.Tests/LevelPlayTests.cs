@@ -24,6 +24,22 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
+    public void ALevelWithATutorialCountsDownOnlyAfterThePlayerClosesIt()
+    {
+        Tutorial asset = ((GameObject)Resources.Load("UI")).GetComponent<Tutorial>();
+        asset.tutorialLevels = new[] { 2 };
+        asset.tutorialPanels = new[] { asset.transform.Find("Tutorials/Tilt").gameObject };
+        GameRunCtrl game = StartLevel(2, false);
+        Engine.RunFor(4);
+        GameObject panel = Tutorial.GetInstance().tutorialPanels[0];
+        Assert.True(panel.activeSelf);
+        Assert.False(game.getReady.inGetReady);
+        Tutorial.GetInstance().CloseTutorial();
+        Assert.False(panel.activeSelf);
+        Assert.True(game.getReady.inGetReady);
+    }
+
+    [Fact]
     public void KeysButtonsAndTiltDriveTheBoat()
     {
         GameRunCtrl game = StartLevel(1);
