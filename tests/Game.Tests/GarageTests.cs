@@ -115,10 +115,10 @@ public class GarageTests : GameTest
     public void BrowsingSlidesWrapsSavesAndResetsTheCamera()
     {
         OpenGarage();
-        Receiver camera = Add<Receiver>("Camera");
         int resets = 0;
+        CountResets camera = Add<CountResets>("Camera");
+        camera.onReset = () => resets++;
         NotificationCenter.DefaultCenter.AddObserver(camera, "ResetCamera");
-        camera.gameObject.AddComponent<CountResets>().onReset = () => resets++;
         Assert.False(garage.preBoatButton.enabled);
         garage.NextBoat();
         Engine.RunFor(1);
