@@ -24,11 +24,16 @@ public class GameCoins : MonoBehaviour
 
     public static void HideAllAddCoinButton()
     {
+        ToggleAllAddCoinButton(false);
+    }
+
+    public static void ToggleAllAddCoinButton(bool flag)
+    {
         foreach (GameCoins coins in FindObjectsOfType<GameCoins>())
         {
             if (coins.addCoinButton != null)
             {
-                coins.addCoinButton.SetActive(false);
+                coins.addCoinButton.SetActive(flag);
             }
         }
     }

@@ -18,10 +18,10 @@ public class SpecialOfferButton : ZallalinComponent
     {
         Main.GetSingle().GainCoin(AddCoin, true);
         Debug.Log("BuyOK");
-        // Only offers marked removeAd stop interstitials.
+        // Only offers marked removeAd remove the ads: saved, interstitials stopped, menus laid out again.
         if (removeAd)
         {
-            ZallalinSDK.Instance().CloseAdMobeInterstitialAllTheTime();
+            ZallalinSDKManager.GetInstance().SetHasBuyRemoveAds();
         }
         UITween.HideTween("SpecialPanel");
     }

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The store panel, opened over the current screen from the "Prefab/Store" view.
+/// The store panel, opened over the current screen from the "Prefab/Store" view: coin products bought
+/// through billing (SpecialOfferButton) and a close button wired to CloseStore.
 /// </summary>
 public class StoreControl : MonoBehaviour
 {
@@ -28,6 +29,7 @@ public class StoreControl : MonoBehaviour
         closeCallback = null;
         Destroy(gameObject);
         _instance = null;
+        GameCoins.ToggleAllAddCoinButton(true);
         if (callback != null)
         {
             callback();

@@ -55,33 +55,34 @@ public class DialogStoreTests : GameTest
     [Fact]
     public void StoreAndSpecialOfferPayOnlyWhenBillingSucceeds()
     {
-        Obj("FWindow");
+        GameRunCtrl game = StartLevel(2);
+        GameCoins display = Add<GameCoins>("Coins");
+        display.coinText = Txt("Text");
+        display.addCoinButton = Obj("AddCoin");
+        GameCoins.HideAllAddCoinButton();
         bool closed = false;
         StoreControl.ShowStore(() => closed = true);
         StoreControl store = Object.FindObjectOfType<StoreControl>();
         Assert.Equal("FWindow", store.transform.parent.name);
-        store.CloseStore();
-        Assert.True(closed);
-        Obj("Special").AddComponent<UITween>().tweenName = "SpecialPanel";
-        Add<SpecialOffer>("Offer").Init();
-        Assert.True(Tween("SpecialPanel").isShow);
-        SpecialOfferButton button = Add<SpecialOfferButton>("Buy");
-        button.key = "coins_remove_ads";
-        button.AddCoin = 20000;
-        button.removeAd = true;
+        SpecialOfferButton product = store.GetComponentsInChildren<SpecialOfferButton>()[0];
         int coins = Main.GetSingle().coin;
-        button.ClickBuy();
-        Assert.Equal("coins_remove_ads", ZallalinSDK.Instance().billRequests[0]);
+        product.ClickBuy();
+        Assert.Equal(product.key, ZallalinSDK.Instance().billRequests[0]);
         Assert.Equal(coins, Main.GetSingle().coin);
-        button.BuySucceeded();
-        Assert.Equal(coins + 20000, Main.GetSingle().coin);
-        Assert.True(ZallalinSDK.Instance().interstitialsClosed);
+        product.BuySucceeded();
+        Assert.Equal(coins + product.AddCoin, Main.GetSingle().coin);
+        store.CloseStore();
+        Assert.True(closed && display.addCoinButton.activeSelf);
+        game.ShowPause();
+        Engine.RunFor(0.5f);
+        Assert.Equal(Vector3.one, game.pause.pasuseSpecialOffer.transform.localScale);
+        Assert.True(game.pause.dock.gameObject.activeSelf);
+        game.pause.pasuseSpecialOffer.GetComponentInChildren<SpecialOfferButton>().BuySucceeded();
         Assert.False(Tween("SpecialPanel").isShow);
-        Dock dock = Add<Dock>("Dock");
-        dock.Show();
-        dock.gameObject.SetActive(false);
-        dock.Show();
-        Assert.False(dock.gameObject.activeSelf);
+        Assert.True(ZallalinSDKManager.GetInstance().HasRemoveAds());
+        game.pause.dock.gameObject.SetActive(false);
+        game.pause.dock.Show();
+        Assert.False(game.pause.dock.gameObject.activeSelf);
     }
 
     [Fact]
@@ -102,7 +103,8 @@ public class DialogStoreTests : GameTest
         Assert.Equal(new Vector3(-100, 10, 0), menu.buttonList[1].transform.localPosition);
         Assert.Equal(new Vector3(-190, 10, 0), menu.buttonList[2].transform.localPosition);
         Assert.True(menu.removeAdsRectTransform.activeSelf);
-        ZallalinSDKManager.GetInstance().SetHasBuyRemoveAds();
+        Add<SpecialOfferButton>("Offer").removeAd = true;
+        Object.FindObjectOfType<SpecialOfferButton>().BuySucceeded();
         Assert.False(menu.removeAdsRectTransform.activeSelf);
         Assert.Equal(new Vector3(160, 0, 0), menu.buttonList[1].transform.localPosition);
         Assert.True(ZallalinSDK.Instance().interstitialsClosed);
