@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 // The host's part, and no more: build the splash scene, let the game load the cover, pick level 1, build the
-// InGame scene when the engine loads it, hold the forward key and step frames until a menu shows.
+// InGame scene when the engine loads it, close the tutorial, hold the forward key and step frames until a menu shows.
 Engine.SceneLoaded += scene => { if (scene == "Splash") new GameObject("Splash").AddComponent<SplashControl>(); };
 InGameScene.BuildOnLoad();
 Application.LoadLevel("Splash");
@@ -12,8 +12,9 @@ Console.WriteLine("Loaded scene: " + Application.loadedLevelName);
 int coinsBefore = Main.GetSingle().coin;
 Main.GetSingle().nowlevel = 1;
 Loading.LoadLevel();
-while (GameRunCtrl.GetSingle() == null || GameRunCtrl.GetSingle().getReady == null) Engine.Frame();
+while (GameRunCtrl.GetSingle() == null || GameRunCtrl.GetSingle().levelTimeManager == null) Engine.Frame();
 Console.WriteLine("Loaded scene: " + Application.loadedLevelName + ", level " + Main.GetSingle().nowlevel);
+Tutorial.GetInstance().CloseTutorial(); // the player closes level 1's tutorial
 
 Engine.KeyDown(KeyCode.UpArrow);
 GameRunCtrl game = GameRunCtrl.GetSingle();

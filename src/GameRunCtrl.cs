@@ -176,10 +176,7 @@ public class GameRunCtrl : MonoBehaviour
             map.SetActive(true);
             // Award levels are 3, 8, 13, 18 and so on, since (n - 3) % 5 == 0. Level 3 matches the
             // modulo anyway; its separate test is redundant.
-            if (Main.GetSingle().nowlevel == 3 || (Main.GetSingle().nowlevel - 3) % 5 == 0)
-            {
-                Main.GetSingle().nowlevelIsAwardLevel = true;
-            }
+            Main.GetSingle().nowlevelIsAwardLevel = Main.GetSingle().nowlevel == 3 || (Main.GetSingle().nowlevel - 3) % 5 == 0;
             level = (GameObject)Instantiate(Resources.Load("Level/Level" + Main.GetSingle().nowlevel));
         }
         else

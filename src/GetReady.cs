@@ -20,6 +20,8 @@ public class GetReady : MonoBehaviour
         delayLeft = delay;
         countLeft = trafficLightTime;
         trafficLight.SetActive(false);
+        // GameRunCtrl.Update releases the boat when the countdown ends.
+        GameRunCtrl.GetSingle().ship.GetComponent<Rigidbody>().isKinematic = true;
     }
 
     void Update()

@@ -3,12 +3,13 @@ using UnityEngine;
 /// <summary>
 /// A named show/hide animation of a UI element: Show scales it to showScale, Hide to hideScale; with
 /// movePosition they also move it to showTargetPosition or hideTargetPosition. It runs on unscaled time, so
-/// it plays while the game is paused.
+/// it plays while the game is paused. A flash tween hides again by itself as soon as it is shown.
 /// </summary>
 public class UITween : MonoBehaviour
 {
     public string tweenName;
     public bool movePosition;
+    public bool flash;
     public Vector3 showTargetPosition;
     public Vector3 hideTargetPosition;
     public Vector3 showScale = Vector3.one;
@@ -98,6 +99,10 @@ public class UITween : MonoBehaviour
         if (t >= 1)
         {
             running = false;
+            if (flash && isShow)
+            {
+                Hide();
+            }
         }
     }
 }

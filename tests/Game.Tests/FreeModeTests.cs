@@ -86,6 +86,7 @@ public class FreeModeTests : GameTest
         Assert.True(Tween("CircleAwadeScore").isShow);
         Assert.True(game.gameTime > time + 2.5f);
         Engine.RunFor(ring.circleTween.hideTime + 1.1f);
+        Assert.Equal(Vector3.zero, Tween("CircleAwadeScore").transform.localScale);
         Assert.True(ring == null);
         CircleControl missed = ((GameObject)Object.Instantiate(Resources.Load("Prefab/Circle"))).GetComponent<CircleControl>();
         missed.transform.position = game.ship.transform.position + new Vector3(4, 0, 3);

@@ -45,7 +45,7 @@ public abstract class GameTest
         }
     }
 
-    /// <summary>Starts level n as the player does (Loading.LoadLevel into the InGame scene) and waits out the countdown.</summary>
+    /// <summary>Starts level n as the player does (Loading.LoadLevel into the InGame scene), closes its tutorial and waits out the countdown.</summary>
     protected static GameRunCtrl StartLevel(int level, bool waitCountdown = true)
     {
         InGameScene.BuildOnLoad();
@@ -53,6 +53,7 @@ public abstract class GameTest
         Loading.LoadLevel();
         RunUntil(() => GameRunCtrl.GetSingle() != null && GameRunCtrl.GetSingle().levelTimeManager != null);
         GameRunCtrl game = GameRunCtrl.GetSingle();
+        if (waitCountdown) Tutorial.GetInstance().CloseTutorial();
         if (waitCountdown) RunUntil(() => game.controlButtonEnableFlag && !game.ship.GetComponent<Rigidbody>().isKinematic);
         return game;
     }

@@ -7,29 +7,26 @@ public class LevelPlayTests : GameTest
     [Fact]
     public void StartLoadsTrackShowsFirstRingAndHoldsBoatThroughCountdown()
     {
-        GameRunCtrl game = StartLevel(1, false);
+        GameRunCtrl game = StartLevel(2, false);
         Assert.Equal("InGame", Application.loadedLevelName);
-        Assert.Equal(3, game.buoyCircles.Count);
+        Assert.Equal(4, game.buoyCircles.Count);
         Assert.True(game.buoyCircles[0].transform.GetSiblingIndex() < game.buoyCircles[1].transform.GetSiblingIndex());
         Assert.Equal(Vector3.one, game.buoyCircles[0].transform.localScale);
         Assert.Equal(Vector3.zero, game.buoyCircles[2].transform.localScale);
         Engine.RunFor(1);
-        Assert.Equal(LevelTimeManager.GetInstance().GetGameTime(1), game.gameTime);
+        Assert.Equal(LevelTimeManager.GetInstance().GetGameTime(2), game.gameTime);
         Assert.True(game.ship.GetComponent<Rigidbody>().isKinematic);
         Assert.False(game.controlButtonEnableFlag);
         RunUntil(() => game.controlButtonEnableFlag);
         Engine.Frames(2);
         Assert.False(game.ship.GetComponent<Rigidbody>().isKinematic);
-        Assert.True(game.gameTime < LevelTimeManager.GetInstance().GetGameTime(1));
+        Assert.True(game.gameTime < LevelTimeManager.GetInstance().GetGameTime(2));
     }
 
     [Fact]
     public void ALevelWithATutorialCountsDownOnlyAfterThePlayerClosesIt()
     {
-        Tutorial asset = ((GameObject)Resources.Load("UI")).GetComponent<Tutorial>();
-        asset.tutorialLevels = new[] { 2 };
-        asset.tutorialPanels = new[] { asset.transform.Find("Tutorials/Tilt").gameObject };
-        GameRunCtrl game = StartLevel(2, false);
+        GameRunCtrl game = StartLevel(1, false);
         Engine.RunFor(4);
         GameObject panel = Tutorial.GetInstance().tutorialPanels[0];
         Assert.True(panel.activeSelf);
@@ -97,6 +94,8 @@ public class LevelPlayTests : GameTest
         PlaceBoat(game, CircleEndTrigger.GetSingle().transform.position);
         RunUntil(() => CircleEndTrigger.GetSingle().racingTrackFinish);
         Assert.True(Tween("BlackMask").isShow);
+        Engine.RunFor(0.7f);
+        Assert.Equal(Vector3.zero, Tween("BlackMask").transform.localScale);
         Assert.True(CircleEndTrigger.GetSingle().winSound.isPlaying);
         Assert.False(game.iswin);
         RunUntil(() => game.iswin, 1.1f);
@@ -146,10 +145,12 @@ public class LevelPlayTests : GameTest
     [Fact]
     public void PauseFreezesTimeAndResumeCountsDownAgain()
     {
-        GameRunCtrl game = StartLevel(1, false);
+        GameRunCtrl game = StartLevel(2, false);
         game.ShowPause();
         Assert.False(game.ispause);
         RunUntil(() => game.controlButtonEnableFlag);
+        Engine.Frame();
+        PlaceBoat(game, Vector3.zero);
         game.ShowPause();
         Assert.True(game.pause.menuStateInShowState);
         Assert.Equal(0, TimeManager.scale);
@@ -157,6 +158,9 @@ public class LevelPlayTests : GameTest
         Assert.Equal(1, TimeManager.scale);
         Assert.True(game.getReady.inGetReady);
         Assert.False(game.controlButtonEnableFlag);
+        Vector3 at = game.ship.transform.position;
+        Engine.RunFor(2);
+        Assert.Equal(at, game.ship.transform.position);
         game.iswin = true;
         game.ShowPause();
         Assert.False(game.ispause);
@@ -196,18 +200,21 @@ public class LevelPlayTests : GameTest
         Assert.Equal("1/2", game.AwardCash.text);
         Assert.Equal(LevelTimeManager.GetInstance().eatCashAward, game.eatMoneyTotal);
         Assert.False(money.activeSelf);
+        Menu(game, "skipnextlevel");
+        RunUntil(() => game == null && GameRunCtrl.GetSingle() != null && GameRunCtrl.GetSingle().levelTimeManager != null);
+        Assert.False(Main.GetSingle().nowlevelIsAwardLevel || GameRunCtrl.GetSingle().awardleveltip.activeSelf);
     }
 
     [Fact]
     public void FlyItemsPayOnceInLevelMode()
     {
-        GameRunCtrl game = StartLevel(1);
-        GameObject item = (GameObject)Object.Instantiate(Resources.Load("Prefab/FlyItem"));
+        GameRunCtrl game = StartLevel(2);
+        FlyItem item = Object.FindObjectOfType<FlyItem>();
         for (int pass = 0; pass < 2; pass++)
         {
-            item.transform.position = game.ship.transform.position;
+            game.ship.transform.position = item.transform.position;
             Engine.Frames(2);
-            item.transform.position = Vector3.one * 500;
+            game.ship.transform.position = Vector3.one * 500;
             Engine.Frames(2);
         }
         Assert.Equal(1, game.flyItemTriggerCount);
