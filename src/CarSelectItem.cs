@@ -8,7 +8,6 @@ using UnityEngine.UI;
 /// </summary>
 public class CarSelectItem : MonoBehaviour
 {
-    public int level = 1;
     public DW_BoatController targetBoat;
     public BoatPainter boatPainter;
     public float slideDistance = 10;
@@ -17,6 +16,21 @@ public class CarSelectItem : MonoBehaviour
 
     private float baseSpeed;
     private float baseHandling;
+    private int currentLevel = 1;
+
+    /// <summary>
+    /// The upgrade level; setting it applies the level to the boat's stats.
+    /// </summary>
+    public int level
+    {
+        get { return currentLevel; }
+        set
+        {
+            currentLevel = value;
+            targetBoat.maxRigidbodyVelocity = baseSpeed + (value - 1) * speedPerLevel;
+            targetBoat.RotationSpeed = baseHandling + (value - 1) * handlingPerLevel;
+        }
+    }
 
     public float XLocalPosition
     {
@@ -75,12 +89,10 @@ public class CarSelectItem : MonoBehaviour
     }
 
     /// <summary>
-    /// Applies the level to the boat's stats and fills the bars as stat / maximum.
+    /// Fills the bars as stat / maximum for the current level.
     /// </summary>
     public void FreshData(ref Image speedSlot, float speedMax, ref Image handlingSlot, float handlingMax)
     {
-        targetBoat.maxRigidbodyVelocity = baseSpeed + (level - 1) * speedPerLevel;
-        targetBoat.RotationSpeed = baseHandling + (level - 1) * handlingPerLevel;
         speedSlot.fillAmount = targetBoat.maxRigidbodyVelocity / speedMax;
         handlingSlot.fillAmount = targetBoat.RotationSpeed / handlingMax;
     }

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The modal message box, built from the "Prefab/MessageDialog" view when the scene has none. Its
-/// buttons call the callbacks its callers pass, with the button pressed.
+/// buttons call the callbacks its callers pass, with the button pressed. A warning shows in its own strip.
 /// </summary>
 public class Dialog : MonoBehaviour
 {
@@ -12,6 +12,7 @@ public class Dialog : MonoBehaviour
 
     public bool inShowing;
     public float warningMessageDuration = 2f;
+    public GameObject box;
     public Text contentText;
     public Button okButton;
     public Button cancelButton;
@@ -59,6 +60,8 @@ public class Dialog : MonoBehaviour
     public static void ShowWarningMessage(string message)
     {
         Dialog dialog = GetDialog();
+        // Without a dialog showing, only the warning shows.
+        dialog.box.SetActive(dialog.inShowing);
         dialog.gameObject.SetActive(true);
         dialog.warningText.text = message;
         dialog.warningPanel.SetActive(true);
@@ -69,6 +72,7 @@ public class Dialog : MonoBehaviour
     void HideWarningMessage()
     {
         warningPanel.SetActive(false);
+        gameObject.SetActive(inShowing);
     }
 
     public void CurrentDialogShowDialog(string content, Action<Button> ok, Action<Button> cancel, string okString, string cancelString, bool showMoreGames, Action<Button> close, Action<Button> moreGames)
@@ -82,6 +86,7 @@ public class Dialog : MonoBehaviour
         cancelText.text = cancelString ?? "Cancel";
         cancelButton.gameObject.SetActive(cancel != null);
         moreGamesButton.gameObject.SetActive(showMoreGames);
+        box.SetActive(true);
         gameObject.SetActive(true);
         inShowing = true;
     }

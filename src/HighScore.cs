@@ -5,6 +5,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The free-mode high-score table, best first, kept in PlayerPrefs: one "score:name" entry per rank under
 /// PlayPrefKeys.HighScore(rank), their count under newRecordCount and the newest rank under newRecordIndex.
+/// The table shows the saved records whenever its panel shows.
 /// </summary>
 public class HighScore : MonoBehaviour
 {
@@ -15,6 +16,11 @@ public class HighScore : MonoBehaviour
     public Color newRecordColor = Color.yellow;
     public List<HighScoreRecord> records = new List<HighScoreRecord>();
     public int newRecordCount;
+
+    void OnEnable()
+    {
+        LoadNewReocrdCount();
+    }
 
     public void LoadNewReocrdCount()
     {

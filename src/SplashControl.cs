@@ -6,6 +6,7 @@ public class SplashControl : MonoBehaviour {
     void Start () {
         // Starts loading the cover scene at once; nothing waits on the result.
         Application.LoadLevelAsync("gamecover");
+        BgMusicControl.GetInstance().PlayBgMusic(soundVolume: 1, forceStop: !Main.GetSingle().isMusicOn);
 	}
 	
 }

@@ -99,8 +99,8 @@ public class GarageTests : GameTest
         Assert.Equal(3, Shown.level);
         Assert.True(Shown.gameObject.activeSelf);
         Assert.False(garage.boatList[0].gameObject.activeSelf);
-        Assert.Equal(19f / 30, garage.maxSpeedSlot.fillAmount, 3);
-        Assert.Equal(11f / 20, garage.handlingSlot.fillAmount, 3);
+        Assert.Equal(23f / 30, garage.maxSpeedSlot.fillAmount, 3);
+        Assert.Equal(14f / 20, garage.handlingSlot.fillAmount, 3);
         Assert.True(Tween("lockpanel").isShow);
         Assert.Equal("5000", garage.unlockCoinCountText.text);
         Assert.Equal("boat1", garage.boatUnlockStoreItem.goodId);
@@ -212,6 +212,9 @@ public class GarageTests : GameTest
         Assert.True(garage.menuClickSound.isPlaying);
         Engine.Frame();
         Assert.NotEqual(Vector3.one, garage.boatCoinUnlock.transform.localScale);
+        Assert.False(Dialog.GetDialogWithoutCreate().box.activeSelf);
+        Engine.RunFor(2.1f);
+        Assert.False(Dialog.GetDialogWithoutCreate().gameObject.activeSelf);
     }
 
     [Theory]

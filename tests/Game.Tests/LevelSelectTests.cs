@@ -127,5 +127,9 @@ public class LevelSelectTests : GameTest
         PlayerPrefs.DeleteKey("FreeMode");
         lockPanel.unlockStarFreeMode();
         Assert.Equal(1, PlayerPrefs.GetInt("FreeMode"));
+        OpenLevelSelect();
+        modes.freeModeBtn.isOn = true;
+        modes.changeModePanel();
+        Assert.Equal("Ann", modes.freePanel.GetComponent<HighScore>().records[0].name);
     }
 }

@@ -4,12 +4,16 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-    [Fact]
-    public void SplashLoadsTheCover()
+    [Theory]
+    [InlineData("True")]
+    [InlineData("False")]
+    public void SplashLoadsTheCoverAndStartsTheMusicWhenItIsOn(string musicOn)
     {
+        PlayerPrefs.SetString("isMusicOn", musicOn);
         Add<SplashControl>("Splash");
         Engine.Frames(2);
         Assert.Equal("gamecover", Application.loadedLevelName);
+        Assert.Equal(musicOn == "True", BgMusicControl.GetInstance().music.isPlaying);
     }
 
     [Fact]
