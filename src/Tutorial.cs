@@ -28,6 +28,11 @@ public class Tutorial : MonoBehaviour
         {
             tutorialPanels[i].SetActive(i == currentIndex);
         }
+        if (currentIndex != -1)
+        {
+            // The clock and the controls wait until the countdown that CloseTutorial starts has ended.
+            GameRunCtrl.GetSingle().ToggleControlButtonEnable(false);
+        }
     }
 
     public int GetTargetTutorilLevelIndex(int level)

@@ -31,6 +31,7 @@ public class LevelPlayTests : GameTest
         GameObject panel = Tutorial.GetInstance().tutorialPanels[0];
         Assert.True(panel.activeSelf);
         Assert.False(game.getReady.inGetReady);
+        Assert.Equal(LevelTimeManager.GetInstance().GetGameTime(1), game.gameTime);
         Tutorial.GetInstance().CloseTutorial();
         Assert.False(panel.activeSelf);
         Assert.True(game.getReady.inGetReady);
