@@ -16,7 +16,6 @@ public class FreeModePauseMenu : MonoBehaviour
         TimeManager.scale = 0;
         UITween.ShowTween(tweenName);
         winHighScore.gameObject.SetActive(true);
-        winHighScore.LoadNewReocrdCount();
     }
 
     public void Hide()
