@@ -178,13 +178,14 @@ public class CircleControl : MonoBehaviour
     public void ShowCircle()
     {
         circleTween.Show();
+        inHideFlag = false;
     }
 
     public void RotationArch()
     {
-        // Adds rotationDegree around the world up axis to the current angles; a full 360 ends
-        // where it started, giving one spin.
-        archTransform.DORotate(archTransform.rotation.eulerAngles + Vector3.up * rotationDegree, rotationTweenTime);
+        // Adds rotationDegree around the world up axis to the current angles; FastBeyond360 turns
+        // through the whole angle, so a full 360 gives one spin.
+        archTransform.DORotate(archTransform.rotation.eulerAngles + Vector3.up * rotationDegree, rotationTweenTime, RotateMode.FastBeyond360);
     }
     #endregion
 

@@ -31,9 +31,8 @@ public class ImageSpriteSearch : MonoBehaviour
         List<Image> g = GetImageList();
         for (int i = 0; i < g.Count; i++)
         {
-            // A null sprite also counts as a match, so images with no sprite always end up in the
-            // results.
-            if (g[i].sprite == searchTargetSprite || g[i].sprite == null || g[i].sprite.name == searchName)
+            // Images with no sprite never match.
+            if (g[i].sprite != null && (g[i].sprite == searchTargetSprite || g[i].sprite.name == searchName))
             {
                 resultImages.Add(g[i]);
             }

@@ -27,8 +27,9 @@ public class RewardResponses : MonoBehaviour {
 		Main.GetSingle().coin += a;
 
 		if (Main.GetSingle().nowlevelIsAwardLevel) {
-			a= int.Parse(DesiredMoney[1].text.ToString());
-			Main.GetSingle().coin += a;
+			int award = int.Parse(DesiredMoney[1].text.ToString());
+			Main.GetSingle().coin += award;
+			a += award;
 		}
 
 
@@ -77,7 +78,7 @@ public class RewardResponses : MonoBehaviour {
 			Debug.Log("DoAnim");
 			timer += Time.deltaTime;
 			// Only to-from is used, so the start is the text's value, not from.
-			numberText.text = ((int)(target + timer/time * (to-from))).ToString();
+			numberText.text = ((int)(target + Mathf.Min(timer, time)/time * (to-from))).ToString();
 			yield return null;
 		}
 		if (callback != null)

@@ -72,7 +72,7 @@ public class SubmitMenu : MonoBehaviour {
             else
             {
                 // Two yoyo loops grow the field and return it to its size as an invalid-input cue.
-                HOTween.To(playerNameTextMesh, scaleTweeenTime, new TweenParms().Prop("scale", Vector3.one * textScaleTween).Loops(2,LoopType.YoyoInverse));
+                HOTween.To(playerNameTextMesh.transform, scaleTweeenTime, new TweenParms().Prop("localScale", Vector3.one * textScaleTween).Loops(2,LoopType.YoyoInverse));
             }
         }
         else

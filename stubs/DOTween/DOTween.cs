@@ -9,6 +9,8 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
     public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, OutBack }
+    /// <summary>Fast takes the shortest way to the end angles; FastBeyond360 turns through the whole difference.</summary>
+    public enum RotateMode { Fast, FastBeyond360 }
 
     public class Tween
     {
@@ -125,10 +127,15 @@ namespace DG.Tweening
             return DOTween.To(target, duration, () => from = target.localPosition.y,
                 t => target.localPosition = new Vector3(target.localPosition.x, from + (endValue - from) * t, target.localPosition.z));
         }
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration)
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
-            Vector3 from = Vector3.zero;
-            return DOTween.To(target, duration, () => from = target.eulerAngles, t => target.eulerAngles = Vector3.LerpUnclamped(from, endValue, t));
+            Vector3 from = Vector3.zero, by = Vector3.zero;
+            return DOTween.To(target, duration, () =>
+            {
+                from = target.eulerAngles;
+                by = endValue - from;
+                if (mode == RotateMode.Fast) by = new Vector3(Mathf.Repeat(by.x + 180, 360) - 180, Mathf.Repeat(by.y + 180, 360) - 180, Mathf.Repeat(by.z + 180, 360) - 180);
+            }, t => target.eulerAngles = from + by * t);
         }
         public static Tweener DOShakeScale(this Transform target, float duration, float strength = 1)
         {

@@ -168,15 +168,15 @@ public class DesignerToolTests : GameTest
         Image coin = Add<Image>("Coin");
         coin.sprite = Sprite.Placeholder("coin");
         Add<Image>("Star").sprite = Sprite.Placeholder("star");
-        Image blank = Add<Image>("Blank");
+        Add<Image>("Blank");
         Add<tk2dSprite>("Sprite");
         search.searchTargetSprite = Sprite.Placeholder("coin");
         search.SearchImage();
-        Assert.Equal(new[] { coin, blank }, search.resultImages);
+        Assert.Equal(new[] { coin }, search.resultImages);
         search.searchTargetSprite = null;
         search.searchName = "star";
         search.SearchImage();
-        Assert.Equal(new[] { "Star", "Blank" }, search.resultImages.Select(i => i.name));
+        Assert.Equal(new[] { "Star" }, search.resultImages.Select(i => i.name));
         search.SearchTk2dSpriteSprite();
         Assert.Single(search.result2dSprite);
         Engine.Frame();

@@ -131,7 +131,7 @@ public class DialogStoreTests : GameTest
         Engine.RunFor(0.6f);
         Assert.Equal(0, TimeManager.scale);
         Assert.False(reward.gameObject.activeSelf);
-        Assert.InRange(int.Parse(reward.TargetText.text), 1000, 1020);
+        Assert.Equal("1200", reward.TargetText.text);
     }
 
     [Fact]

@@ -85,7 +85,9 @@ public class FreeModeTests : GameTest
         Assert.Equal("100", game.circleTotalScoreText.text);
         Assert.True(Tween("CircleAwadeScore").isShow);
         Assert.True(game.gameTime > time + 2.5f);
-        Engine.RunFor(ring.circleTween.hideTime + 1.1f);
+        Engine.RunFor(ring.circleTween.hideTime + 0.5f);
+        Assert.Equal(Vector3.zero, ring.transform.localScale);
+        Engine.RunFor(0.6f);
         Assert.Equal(Vector3.zero, Tween("CircleAwadeScore").transform.localScale);
         Assert.True(ring == null);
         CircleControl missed = ((GameObject)Object.Instantiate(Resources.Load("Prefab/Circle"))).GetComponent<CircleControl>();
@@ -120,7 +122,7 @@ public class FreeModeTests : GameTest
         Assert.Equal("Player", submit.playerNameTextMesh.text);
         submit.playerNameTextMesh.text = "";
         submit.OnButtonClick(submit.okButton);
-        Assert.True(Holoville.HOTween.HOTween.IsTweening(submit.playerNameTextMesh));
+        Assert.True(Holoville.HOTween.HOTween.IsTweening(submit.playerNameTextMesh.transform));
         Assert.Equal(0, PlayerPrefs.GetInt(PlayPrefKeys.newRecordCount));
         submit.playerNameTextMesh.text = "A very long player name";
         submit.CheckPlayerNameTextlength(submit.playerNameTextMesh);
