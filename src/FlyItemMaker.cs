@@ -36,18 +36,18 @@ public class FlyItemMaker : MonoBehaviour
     public void FreshFlyItemName()
     {
         string namePrefix = string.Empty;
-        for (int idex = 0; idex < flyItemInstance.Count; ++idex)
+        for (int index = 0; index < flyItemInstance.Count; ++index)
         {
-            namePrefix = "FlyItem" + (idex + 1).ToString();
+            namePrefix = "FlyItem" + (index + 1).ToString();
             // Moves each item to the sibling index of its list position so hierarchy order matches
             // names like FlyItem1.
-            if (flyItemInstance[idex].transform.GetSiblingIndex() != idex)
+            if (flyItemInstance[index].transform.GetSiblingIndex() != index)
             {
-                flyItemInstance[idex].transform.SetSiblingIndex(idex);
+                flyItemInstance[index].transform.SetSiblingIndex(index);
             }
-            if (flyItemInstance[idex].name != namePrefix)
+            if (flyItemInstance[index].name != namePrefix)
             {
-                flyItemInstance[idex].name = namePrefix;
+                flyItemInstance[index].name = namePrefix;
             }
         }
     }

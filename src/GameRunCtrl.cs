@@ -1044,13 +1044,13 @@ public class GameRunCtrl : MonoBehaviour
 
     public int GetCloseHalfStarGrade(int targetCount)
     {
-        return FloorToInt(GetBuoyCircleTriggerGrade(targetCount));
+        return RoundHalfUpToInt(GetBuoyCircleTriggerGrade(targetCount));
     }
 
     /// <summary>
     /// Rounds half up for non-negative grades: 1.67 gives 2 and 1.4 gives 1.
     /// </summary>
-    public int FloorToInt(float targetStarGrade)
+    public int RoundHalfUpToInt(float targetStarGrade)
     {
         if (targetStarGrade - Mathf.FloorToInt(targetStarGrade) >= 0.5f)
         {

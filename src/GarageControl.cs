@@ -457,16 +457,16 @@ public class GarageControl : MonoBehaviour
     /// Holds the colour button last tapped so UnlockBtn and watchAdUnlockPaint can act on it after
     /// the confirm panel closes.
     /// </summary>
-    Button clickEvc = null;
+    Button clickedColorButton = null;
 
     public void UnlockBtn()
     {
-        OnColorlockClick(clickEvc);
+        OnColorlockClick(clickedColorButton);
     }
 
     public void colorLockButton(Button evt)
     {
-        clickEvc = evt;
+        clickedColorButton = evt;
         // Once watchToLockBtn has stored the flag, later colour taps open the yes/no panel instead
         // of the first panel.
         isWatchedToUnlock = PlayerPrefs.GetInt("isWatchedToUnlock", 0) == 1 ? true : false;
@@ -501,9 +501,9 @@ public class GarageControl : MonoBehaviour
     {
         Debug.Log("watchAdUnlockPaint :");
         int targetIndex = -1;
-        // If clickEvc is not in boatColorUnlock, no colour is unlocked, but the sound still plays
-        // and the panels still close.
-        targetIndex = this.boatColorUnlock.IndexOf(this.clickEvc);
+        // If clickedColorButton is not in boatColorUnlock, no colour is unlocked, but the sound still
+        // plays and the panels still close.
+        targetIndex = this.boatColorUnlock.IndexOf(this.clickedColorButton);
         if (targetIndex != -1)
         {
             boatList[currentBoatIndex].boatPainter.SetBoatColorUnlock(targetIndex);

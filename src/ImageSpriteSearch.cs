@@ -28,21 +28,21 @@ public class ImageSpriteSearch : MonoBehaviour
         }
         // Only the image results are cleared here; result2dSprite is left as it was.
         resultImages.Clear();
-        List<Image> g = GetImageList();
-        for (int i = 0; i < g.Count; i++)
+        List<Image> images = GetImageList();
+        for (int i = 0; i < images.Count; i++)
         {
             // Images with no sprite never match.
-            if (g[i].sprite != null && (g[i].sprite == searchTargetSprite || g[i].sprite.name == searchName))
+            if (images[i].sprite != null && (images[i].sprite == searchTargetSprite || images[i].sprite.name == searchName))
             {
-                resultImages.Add(g[i]);
+                resultImages.Add(images[i]);
             }
         }
     }
     public List<Image> GetImageList()
     {
-        List<Image> g = new List<Image>();
-        g.AddRange((Image[])GameObject.FindObjectsOfType<Image>());
-        return g;
+        List<Image> images = new List<Image>();
+        images.AddRange((Image[])GameObject.FindObjectsOfType<Image>());
+        return images;
     }
 
     [ContextMenu("SearchTk2dSpriteSprite")]
@@ -51,18 +51,18 @@ public class ImageSpriteSearch : MonoBehaviour
         // Collects every tk2dSprite in the loaded scenes with no filtering; searchName is not used
         // here.
         result2dSprite.Clear();
-        List<tk2dSprite> g = Get2dSpriteList();
-        Debug.Log("Count : " + g.Count);
-        for (int i = 0; i < g.Count; i++)
+        List<tk2dSprite> sprites = Get2dSpriteList();
+        Debug.Log("Count : " + sprites.Count);
+        for (int i = 0; i < sprites.Count; i++)
         {
-            result2dSprite.Add(g[i]);
+            result2dSprite.Add(sprites[i]);
         }
     }
     public List<tk2dSprite> Get2dSpriteList()
     {
-        List<tk2dSprite> g = new List<tk2dSprite>();
-        g.AddRange((tk2dSprite[])GameObject.FindObjectsOfType<tk2dSprite>());
-        return g;
+        List<tk2dSprite> sprites = new List<tk2dSprite>();
+        sprites.AddRange((tk2dSprite[])GameObject.FindObjectsOfType<tk2dSprite>());
+        return sprites;
     }
     [ContextMenu("SetDontDestroyOnLoad")]
     public void SetDontDestroyOnLoad()

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class InfoWindowsCtrl : MonoBehaviour {
-	private static InfoWindowsCtrl sington;
+	private static InfoWindowsCtrl singleton;
 	public Text info;
 	public Transform body;
 	public GameObject messTarget;
@@ -30,28 +30,28 @@ public class InfoWindowsCtrl : MonoBehaviour {
 	/// </summary>
 	public static void AddInfo(GameObject target,string info,string yesFunction = "",  bool isTip = false,string nofunction = "")
 	{
-		if (sington != null) {
-			Destroy (sington.gameObject);
+		if (singleton != null) {
+			Destroy (singleton.gameObject);
 		}
-		sington = ((GameObject)Instantiate (Resources.Load ("Dialog"))).GetComponent<InfoWindowsCtrl>();
-		sington.transform.parent = GameObject.Find ("FWindow").transform;
-		sington.transform.localScale = Vector3.one;
-		sington.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
-		sington.info.text = info;
-		sington.messTarget = target;
-		sington.messFunction = yesFunction;
-		sington.noFunction = nofunction;
+		singleton = ((GameObject)Instantiate (Resources.Load ("Dialog"))).GetComponent<InfoWindowsCtrl>();
+		singleton.transform.parent = GameObject.Find ("FWindow").transform;
+		singleton.transform.localScale = Vector3.one;
+		singleton.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
+		singleton.info.text = info;
+		singleton.messTarget = target;
+		singleton.messFunction = yesFunction;
+		singleton.noFunction = nofunction;
 		// Buttons are hidden by zero scale, not deactivation. A tip shows only OK, otherwise Yes
 		// and No.
 		if (isTip) {
-			sington.ok.transform.localScale = new Vector3 (1,1,1);
-			sington.yes.transform.localScale = new Vector3 (0,0,0);
-			sington.no.transform.localScale = new Vector3 (0,0,0);
+			singleton.ok.transform.localScale = new Vector3 (1,1,1);
+			singleton.yes.transform.localScale = new Vector3 (0,0,0);
+			singleton.no.transform.localScale = new Vector3 (0,0,0);
 				
 		} else {
-			sington.ok.transform.localScale = new Vector3 (0,0,0);
-			sington.yes.transform.localScale = new Vector3 (1,1,1);
-			sington.no.transform.localScale = new Vector3 (1,1,1);
+			singleton.ok.transform.localScale = new Vector3 (0,0,0);
+			singleton.yes.transform.localScale = new Vector3 (1,1,1);
+			singleton.no.transform.localScale = new Vector3 (1,1,1);
 		}
 	}
 }

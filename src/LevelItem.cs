@@ -70,11 +70,11 @@ public class LevelItem : MonoBehaviour {
 	/// </summary>
 	public void SetLevelNumber(int levelnum, List<Sprite> spriteArray)
 	{
-		int num = levelnum;
+		int remaining = levelnum;
 
 		for (int i = this.levelNumImage.Length - 1; i >= 0; i--) {
-			this.levelNumImage[i].sprite = spriteArray[num % spriteArray.Count];
-			num = num / spriteArray.Count;
+			this.levelNumImage[i].sprite = spriteArray[remaining % spriteArray.Count];
+			remaining = remaining / spriteArray.Count;
 			this.levelNumImage[i].rectTransform.localScale = Vector3.one;
 			this.levelNumImage[i].SetNativeSize();
 		}

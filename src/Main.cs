@@ -131,8 +131,8 @@ public class Main : MonoBehaviour {
 	{
 		// Lazily spawns Resources/Main and keeps it across scene loads.
 		if (main == null) {
-			GameObject Main=(GameObject)Instantiate(Resources.Load("Main"));	
-			main = Main.GetComponent<Main>();
+			GameObject mainObject=(GameObject)Instantiate(Resources.Load("Main"));	
+			main = mainObject.GetComponent<Main>();
 			 DontDestroyOnLoad(main);
 			return main;
 		}

@@ -18,18 +18,18 @@ public class RewardResponses : MonoBehaviour {
 	{
 		Main.GetSingle ().coin += coin;
 	}
-	public void CoinRewardWithAnim(float pesent = 1)
+	public void CoinRewardWithAnim(float percent = 1)
 	{
-		int a = 0;
+		int totalAward = 0;
 		// DesiredMoney texts must parse as ints, or int.Parse throws. Award levels add
 		// DesiredMoney[1] as well.
-		a = int.Parse(DesiredMoney[0].text.ToString());
-		Main.GetSingle().coin += a;
+		totalAward = int.Parse(DesiredMoney[0].text.ToString());
+		Main.GetSingle().coin += totalAward;
 
 		if (Main.GetSingle().nowlevelIsAwardLevel) {
 			int award = int.Parse(DesiredMoney[1].text.ToString());
 			Main.GetSingle().coin += award;
-			a += award;
+			totalAward += award;
 		}
 
 
@@ -53,7 +53,7 @@ public class RewardResponses : MonoBehaviour {
 			float _timeScale = TimeManager.scale;
 			TimeManager.scale = 1f;
 			StartCoroutine(
-				DoAnim(TargetText,a,(int)(a + a * pesent),1,()=> {
+				DoAnim(TargetText,totalAward,(int)(totalAward + totalAward * percent),1,()=> {
 					TimeManager.scale = _timeScale;
 					this.transform.gameObject.SetActive(false);
 				})
@@ -70,15 +70,15 @@ public class RewardResponses : MonoBehaviour {
 	public IEnumerator DoAnim(Text numberText,int from,int to,float time = 2,Action callback = null)
 	{
 		float timer = 0;
-		int target = int.Parse(numberText.text.ToString());
-		Debug.Log ("Target Now : " + target);
+		int startValue = int.Parse(numberText.text.ToString());
+		Debug.Log ("Target Now : " + startValue);
 
 		while(timer <= time)
 		{
 			Debug.Log("DoAnim");
 			timer += Time.deltaTime;
 			// Only to-from is used, so the start is the text's value, not from.
-			numberText.text = ((int)(target + Mathf.Min(timer, time)/time * (to-from))).ToString();
+			numberText.text = ((int)(startValue + Mathf.Min(timer, time)/time * (to-from))).ToString();
 			yield return null;
 		}
 		if (callback != null)

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// InfoWindowsCtrl, only one exists at a time.
 /// </summary>
 public class WatchAdToUnlockItem : TrimcoComponent {
-	private static WatchAdToUnlockItem sington;
+	private static WatchAdToUnlockItem singleton;
 	public Text info;
 	public Transform body;
 	public GameObject messTarget;
@@ -78,24 +78,24 @@ public class WatchAdToUnlockItem : TrimcoComponent {
 	}
 	public static void AddInfo(GameObject target,string info,string itemtext = "",string buyFunction = "",  string watchadFunction = "",bool istip = false)
 	{
-		if (sington != null) {
-			Destroy (sington.gameObject);
+		if (singleton != null) {
+			Destroy (singleton.gameObject);
 		}
 		// Needs an "FWindow" object in the scene as parent.
-		sington = ((GameObject)Instantiate (Resources.Load ("WatchAdToUnlockItem"))).GetComponent<WatchAdToUnlockItem>();
-		sington.transform.parent = GameObject.Find ("FWindow").transform;
-		sington.transform.localScale = Vector3.one;
-		sington.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
-		sington.info.text = info;
-		sington.itembuyText.text = itemtext;
-		sington.messTarget = target;
-		sington.buyFunction = buyFunction;
-		sington.watchadFunction = watchadFunction;
+		singleton = ((GameObject)Instantiate (Resources.Load ("WatchAdToUnlockItem"))).GetComponent<WatchAdToUnlockItem>();
+		singleton.transform.parent = GameObject.Find ("FWindow").transform;
+		singleton.transform.localScale = Vector3.one;
+		singleton.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
+		singleton.info.text = info;
+		singleton.itembuyText.text = itemtext;
+		singleton.messTarget = target;
+		singleton.buyFunction = buyFunction;
+		singleton.watchadFunction = watchadFunction;
 		// Without istip, the buttons keep the prefab's own state.
 		if (istip) {
-			sington.okButton.SetActive(true);
-			sington.buy.transform.localScale  = new Vector3(0,0,0);
-			sington.watchAD.transform.localScale  =  new Vector3(0,0,0); 
+			singleton.okButton.SetActive(true);
+			singleton.buy.transform.localScale  = new Vector3(0,0,0);
+			singleton.watchAD.transform.localScale  =  new Vector3(0,0,0); 
 
 
 

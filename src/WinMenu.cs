@@ -207,29 +207,29 @@ public class WinMenu : MonoBehaviour
 								// previous one. With 0.4 and three stars they appear at 0.4, 0.8
 								// and 1.2 seconds, and delay ends at 1.2.
 								delay += starIntervalDelay;
-								DOVirtual.DelayedCall (delay, SS1);
+								DOVirtual.DelayedCall (delay, ShowStar1);
 						} else {
 								delay += starIntervalDelay;
-								DOVirtual.DelayedCall (delay, SS1);
+								DOVirtual.DelayedCall (delay, ShowStar1);
 						}
 				}
 
 				if (newGrade > 1) {
 						if (oldGrade < 2) {
 								delay += starIntervalDelay;
-								DOVirtual.DelayedCall (delay, SS2);
+								DOVirtual.DelayedCall (delay, ShowStar2);
 						} else {
 								delay += starIntervalDelay;
-								DOVirtual.DelayedCall (delay, SS2);
+								DOVirtual.DelayedCall (delay, ShowStar2);
 						}
 				}
 				if (newGrade > 2) {
 						if (oldGrade < 3) {
 								delay += starIntervalDelay;
-								DOVirtual.DelayedCall (delay, SS3);
+								DOVirtual.DelayedCall (delay, ShowStar3);
 						} else {
 								delay += starIntervalDelay;
-								DOVirtual.DelayedCall (delay, SS3);
+								DOVirtual.DelayedCall (delay, ShowStar3);
 						}
 				}
 
@@ -364,11 +364,11 @@ public class WinMenu : MonoBehaviour
 
 		public void ShowEnoughCashToBuyNewBoat (int boatIndex)
 		{
-				string str = "You have enough cash to buy " + BoatUnlockPrices.GetInstance ().GetBoatName (boatIndex) + " now.";
+				string message = "You have enough cash to buy " + BoatUnlockPrices.GetInstance ().GetBoatName (boatIndex) + " now.";
 				if (tipInfo == null) {
-						Dialog.ShowDialog (str,enableMenuButton: EnableMenuButton);
+						Dialog.ShowDialog (message,enableMenuButton: EnableMenuButton);
 				} else {
-						tipInfo.ShowTip (str);
+						tipInfo.ShowTip (message);
 				}
 				
 		}
@@ -412,19 +412,19 @@ public class WinMenu : MonoBehaviour
 		}
 
 
-		void SS1 ()
+		void ShowStar1 ()
 		{
 				PlayStarEffect (0, 1);
 				UITween.ShowTween ("Star1");
 		}
 		
-		void SS2 ()
+		void ShowStar2 ()
 		{
 				PlayStarEffect (1, 1.2f);
 				UITween.ShowTween ("Star2");
 		}
 		
-		void SS3 ()
+		void ShowStar3 ()
 		{
 				PlayStarEffect (2, 1.4f);
 				UITween.ShowTween ("Star3");

@@ -229,8 +229,8 @@ public class LevelPlayTests : GameTest
         Assert.Equal(new[] { 0, 1, 2, 3 }, new[] { 0, 1, 2, 3 }.Select(n => game.GetCircleGrade(n)));
         game.buoyCircles.Clear();
         Assert.Equal(0, game.GetCircleGrade(0));
-        Assert.Equal(2, game.FloorToInt(1.67f));
-        Assert.Equal(1, game.FloorToInt(1.4f));
+        Assert.Equal(2, game.RoundHalfUpToInt(1.67f));
+        Assert.Equal(1, game.RoundHalfUpToInt(1.4f));
         game.OnRightDown();
         game.OnLeftUp();
         Assert.Equal(1, game.ship.ctrldir);
