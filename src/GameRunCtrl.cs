@@ -169,9 +169,9 @@ public class GameRunCtrl : MonoBehaviour
         
         print("Level/Level" + (Main.GetSingle().nowlevel + 1));
         
-        // Level 100 loads no level prefab and hides the map. Every other index loads "Level/Level"
-        // + nowlevel, while the printed name above uses nowlevel + 1.
-        if (Main.GetSingle().nowlevel != 100)
+        // The free-mode level loads no level prefab and hides the map. Every other index loads
+        // "Level/Level" + nowlevel, while the printed name above uses nowlevel + 1.
+        if (Main.GetSingle().nowlevel != Main.GetSingle().freemodeLevelIndex)
         {
             map.SetActive(true);
             // Award levels are 3, 8, 13, 18 and so on, since (n - 3) % 5 == 0. Level 3 matches the
@@ -350,7 +350,7 @@ public class GameRunCtrl : MonoBehaviour
         // With tilt control (CtrlType 1), steering comes from the horizontal axis scaled by
         // gravityControlScale and clamped to [-1, 1]. For example, an axis of 0.3 at scale 2 gives
         // 0.6, and 0.7 gives 1.
-        if (PlayerPrefs.GetInt("CtrlType") == 1)
+        if (PlayerPrefs.GetInt("CtrlType") == (int)GameControlType.TiltControl)
         {
             ship.ctrldir = Mathf.Clamp(CrossPlatformInputManager.GetAxis("Horizontal") * gravityControlScale, -1, 1);
         }
@@ -505,7 +505,7 @@ public class GameRunCtrl : MonoBehaviour
     static bool IsGravityControlType()
     {
         bool backFlag = false;
-        if (PlayerPrefs.GetInt("CtrlType") == 1)
+        if (PlayerPrefs.GetInt("CtrlType") == (int)GameControlType.TiltControl)
         {
             backFlag = true;
         }

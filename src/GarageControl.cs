@@ -297,9 +297,9 @@ public class GarageControl : MonoBehaviour
 
     public void fullSuccess()
     {
-        // Sets the current boat straight to level 5, the cap that upgradeByCoins also enforces.
+        // Sets the current boat straight to maxBoatLevel, the cap that upgradeByCoins also enforces.
         CarSelectItem targetItem = boatList[MainInstance.nowBoatIndex];
-        targetItem.level = 5;
+        targetItem.level = boatUnlockPrices.maxBoatLevel;
 
         targetItem.FreshData(ref maxSpeedSlot, speedMaxValue, ref handlingSlot, handlingMaxValue);
 
@@ -314,9 +314,9 @@ public class GarageControl : MonoBehaviour
     public void upgradeByCoins()
     {
         CarSelectItem targetItem = boatList[MainInstance.nowBoatIndex];
-        // Upgrades apply only to unlocked boats below level 5; otherwise the call does nothing at
+        // Upgrades apply only to unlocked boats below maxBoatLevel; otherwise the call does nothing at
         // all.
-        if (boatUnlockPrices.boatUnlockFlag[MainInstance.nowBoatIndex] && targetItem.level < 5)
+        if (boatUnlockPrices.boatUnlockFlag[MainInstance.nowBoatIndex] && targetItem.level < boatUnlockPrices.maxBoatLevel)
         {
             // The same upgradeprice is charged for every level.
             if (Main.GetSingle().coin < boatUnlockPrices.upgradeprice)
@@ -581,7 +581,7 @@ public class GarageControl : MonoBehaviour
 
     public void freshLevel()
     {
-        if (boatList[MainInstance.nowBoatIndex].level >= 5)
+        if (boatList[MainInstance.nowBoatIndex].level >= boatUnlockPrices.maxBoatLevel)
         {
             UITween.HideTween("maxbg");
         }

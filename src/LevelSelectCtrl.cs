@@ -10,8 +10,8 @@ public class LevelSelectCtrl : MonoBehaviour {
 	void Start () {
 		this.leveItems = this.GetComponentsInChildren<LevelItem>();
 		curLevel  = Main.GetSingle().nowlevel ;
-		// 0 or less, or 100 (the free mode index), falls back to level 1.
-		if(curLevel <= 0 ||curLevel == 100)
+		// 0 or less, or the free mode index, falls back to level 1.
+		if(curLevel <= 0 ||curLevel == Main.GetSingle().freemodeLevelIndex)
 		{
 			curLevel =1;
 		}

@@ -27,10 +27,9 @@ public class LockFreePanel : MonoBehaviour {
 	{
 		needMoney.text = freeModeMoney.ToString ();
 
-		// Caps the shown count at 15 for display, but the unlock check compares against
-		// freeModeStar.
-		if (Main.GetSingle ().nowStarCount >= 15) {
-			needStar.text = 15.ToString () + "/" + freeModeStar;
+		// Caps the shown count at freeModeStar, the stars the unlock needs.
+		if (Main.GetSingle ().nowStarCount >= freeModeStar) {
+			needStar.text = freeModeStar.ToString () + "/" + freeModeStar;
 		} else {
 			needStar.text = Main.GetSingle ().nowStarCount.ToString () + "/" + freeModeStar;
 		}
