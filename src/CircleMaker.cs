@@ -50,7 +50,7 @@ public class CircleMaker : MonoBehaviour
             // Even split: with N positions, 2N+1 equal slots alternate gap and random range, e.g.
             // N=2 gives 0.2 each.
             minCircleLengthPositionInterval = 1f / ((circleLengthPosition.Count * 2) + 1);
-            minCircleLengthPositionRandomRange = 1f / ((circleLengthPosition.Count * 2) + 1); ;
+            minCircleLengthPositionRandomRange = 1f / ((circleLengthPosition.Count * 2) + 1);
         }
         else
         {
@@ -86,11 +86,7 @@ public class CircleMaker : MonoBehaviour
         {
             if (circleList[index].islandPrefab != null)
             {
-                Transform instance = null;
-                if (instance == null)
-                {
-                    instance = ((GameObject)Instantiate(circleList[index].islandPrefab)).transform;
-                }
+                Transform instance = ((GameObject)Instantiate(circleList[index].islandPrefab)).transform;
                 circleControlInstance.Add(instance.gameObject);
                 if (circleList[index].islandPrefab.name == circleControlPrefab.name)
                 {

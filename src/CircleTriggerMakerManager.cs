@@ -119,7 +119,7 @@ public class CircleTriggerMakerManager : MonoBehaviour
             if ((targetTriggerMaker.position - targetBoat.transform.position).magnitude > minPositionDistance)
             {
 
-                retGameObject = (GameObject)GameObject.Instantiate(circlePrefab);
+                retGameObject = GameObject.Instantiate(circlePrefab);
                 retGameObject.transform.position = targetTriggerMaker.position;
                 // This random yaw is overwritten by either branch below.
                 retGameObject.transform.rotation = Quaternion.Euler(Vector3.up * UnityEngine.Random.Range(0,360));
@@ -161,7 +161,7 @@ public class CircleTriggerMakerManager : MonoBehaviour
             if ((targetTriggerMaker.position - targetBoat.transform.position).magnitude > minPositionDistance)
             {
 
-                retGameObject = (GameObject)GameObject.Instantiate(flyItemPrefab);
+                retGameObject = GameObject.Instantiate(flyItemPrefab);
                 retGameObject.transform.position = targetTriggerMaker.position;
 
                 if (flyItemTowardShipDirection)

@@ -62,7 +62,7 @@ public class FlyItemMaker : MonoBehaviour
             // N positions split 0..1 into 2N+1 equal slots, alternating gap and random range; N=4
             // gives 1/9 each.
             minflyItemLengthPositionInterval = 1f / ((flyItemLengthPosition.Count * 2) + 1);
-            minflyItemLengthPositionRandomRange = 1f / ((flyItemLengthPosition.Count * 2) + 1); ;
+            minflyItemLengthPositionRandomRange = 1f / ((flyItemLengthPosition.Count * 2) + 1);
         }
         else
         {

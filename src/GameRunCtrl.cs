@@ -994,8 +994,7 @@ public class GameRunCtrl : MonoBehaviour
     {
         FreeCircleCountState();
 
-        int gradeCount = 0;
-        gradeCount = GetCircleGrade(GetCirclesCrossCount());
+        int gradeCount = GetCircleGrade(GetCirclesCrossCount());
 
         for (int i = 0; i < circleStars.Length; i++)
         {

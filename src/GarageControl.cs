@@ -151,7 +151,6 @@ public class GarageControl : MonoBehaviour
         initLevel();
 
         // The saved index is used directly; a saved value outside boatList's range throws here.
-        currentBoatIndex = -1;
         currentBoatIndex = MainInstance.nowBoatIndex;
         // The starting boat is placed at the centre so the zero-duration Show below does not slide
         // it in from an offset.
@@ -425,8 +424,7 @@ public class GarageControl : MonoBehaviour
         // boat unlock buttons.
         if (boatUnlockPrices.boatUnlockFlag[currentBoatIndex])
         {
-            int targetIndex = -1;
-            targetIndex = boatColorUnlock.IndexOf(evt);
+            int targetIndex = boatColorUnlock.IndexOf(evt);
             if (targetIndex != -1)
             {
                 if (Main.GetSingle().EnoughtCoin(boatList[currentBoatIndex].boatPainter.boatColorsUnlockCost[targetIndex]))
@@ -469,7 +467,7 @@ public class GarageControl : MonoBehaviour
         clickedColorButton = evt;
         // Once watchToLockBtn has stored the flag, later colour taps open the yes/no panel instead
         // of the first panel.
-        isWatchedToUnlock = PlayerPrefs.GetInt("isWatchedToUnlock", 0) == 1 ? true : false;
+        isWatchedToUnlock = PlayerPrefs.GetInt("isWatchedToUnlock", 0) == 1;
         if (isWatchedToUnlock)
         {
             panelUnlockPaintYesNo.SetActive(true);
@@ -500,10 +498,9 @@ public class GarageControl : MonoBehaviour
     public void watchAdUnlockPaint()
     {
         Debug.Log("watchAdUnlockPaint :");
-        int targetIndex = -1;
         // If clickedColorButton is not in boatColorUnlock, no colour is unlocked, but the sound still
         // plays and the panels still close.
-        targetIndex = this.boatColorUnlock.IndexOf(this.clickedColorButton);
+        int targetIndex = this.boatColorUnlock.IndexOf(this.clickedColorButton);
         if (targetIndex != -1)
         {
             boatList[currentBoatIndex].boatPainter.SetBoatColorUnlock(targetIndex);
@@ -519,9 +516,7 @@ public class GarageControl : MonoBehaviour
     public void UnlockCurrentBoatColor(Button evt)
     {
         Debug.Log("UnlockCurrentBoatColor :" + evt.name);
-        int targetIndex = -1;
-
-        targetIndex = boatColorUnlock.IndexOf(evt);
+        int targetIndex = boatColorUnlock.IndexOf(evt);
         if (targetIndex != -1)
         {
             // PayCoins decides whether the colour is granted; if it returns false, only the panels
@@ -547,8 +542,7 @@ public class GarageControl : MonoBehaviour
     {
         if (boatUnlockPrices.boatUnlockFlag[currentBoatIndex])
         {
-            int targetIndex = -1;
-            targetIndex = colorSelectIndexButton.IndexOf(evt);
+            int targetIndex = colorSelectIndexButton.IndexOf(evt);
 
             if ((targetIndex != -1))
             {

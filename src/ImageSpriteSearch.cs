@@ -41,7 +41,7 @@ public class ImageSpriteSearch : MonoBehaviour
     public List<Image> GetImageList()
     {
         List<Image> images = new List<Image>();
-        images.AddRange((Image[])GameObject.FindObjectsOfType<Image>());
+        images.AddRange(GameObject.FindObjectsOfType<Image>());
         return images;
     }
 
@@ -61,7 +61,7 @@ public class ImageSpriteSearch : MonoBehaviour
     public List<tk2dSprite> Get2dSpriteList()
     {
         List<tk2dSprite> sprites = new List<tk2dSprite>();
-        sprites.AddRange((tk2dSprite[])GameObject.FindObjectsOfType<tk2dSprite>());
+        sprites.AddRange(GameObject.FindObjectsOfType<tk2dSprite>());
         return sprites;
     }
     [ContextMenu("SetDontDestroyOnLoad")]

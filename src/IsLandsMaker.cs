@@ -70,12 +70,8 @@ public class IsLandsMaker : MonoBehaviour
         {
             if (isLandList[i].islandPrefab != null)
             {
-                Transform target = null;
-                if (target == null)
-                {
-                    // The cast throws if islandPrefab is an asset that is not a GameObject.
-                    target = ((GameObject)Instantiate(isLandList[i].islandPrefab)).transform;
-                }
+                // The cast throws if islandPrefab is an asset that is not a GameObject.
+                Transform target = ((GameObject)Instantiate(isLandList[i].islandPrefab)).transform;
                 target.parent = transform;
                 isLandList[i].LoadInfo(ref target);
             }

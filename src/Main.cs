@@ -146,7 +146,7 @@ public class Main : MonoBehaviour {
 	public void PlaySound(string id)
 	{
 		// Sounds still play, at volume 0, when sound is off.
-		AudioController.Play (id, isSoundOn == true ? 1 : 0);
+		AudioController.Play (id, isSoundOn ? 1 : 0);
 	}
 
 	

@@ -20,14 +20,13 @@ public class RewardResponses : MonoBehaviour {
 	}
 	public void CoinRewardWithAnim(float percent = 1)
 	{
-		int totalAward = 0;
 		// DesiredMoney texts must parse as ints, or int.Parse throws. Award levels add
 		// DesiredMoney[1] as well.
-		totalAward = int.Parse(DesiredMoney[0].text.ToString());
+		int totalAward = int.Parse(DesiredMoney[0].text);
 		Main.GetSingle().coin += totalAward;
 
 		if (Main.GetSingle().nowlevelIsAwardLevel) {
-			int award = int.Parse(DesiredMoney[1].text.ToString());
+			int award = int.Parse(DesiredMoney[1].text);
 			Main.GetSingle().coin += award;
 			totalAward += award;
 		}
@@ -70,7 +69,7 @@ public class RewardResponses : MonoBehaviour {
 	public IEnumerator DoAnim(Text numberText,int from,int to,float time = 2,Action callback = null)
 	{
 		float timer = 0;
-		int startValue = int.Parse(numberText.text.ToString());
+		int startValue = int.Parse(numberText.text);
 		Debug.Log ("Target Now : " + startValue);
 
 		while(timer <= time)
