@@ -313,8 +313,8 @@ public class GarageControl : MonoBehaviour
     public void upgradeByCoins()
     {
         CarSelectItem targetItem = boatList[MainInstance.nowBoatIndex];
-        // Upgrades apply only to unlocked boats below maxBoatLevel; otherwise the call does nothing at
-        // all.
+        // Upgrades apply only to unlocked boats below maxBoatLevel; otherwise the call does nothing
+        // at all.
         if (boatUnlockPrices.boatUnlockFlag[MainInstance.nowBoatIndex] && targetItem.level < boatUnlockPrices.maxBoatLevel)
         {
             // The same upgradeprice is charged for every level.
