@@ -15,10 +15,6 @@ public class NotificationCenter
         if (!observers.TryGetValue(name, out List<Component> list)) observers[name] = list = new List<Component>();
         if (!list.Contains(observer)) list.Add(observer);
     }
-    public void RemoveObserver(Component observer, string name)
-    {
-        if (observers.TryGetValue(name, out List<Component> list)) list.Remove(observer);
-    }
     public void PostNotification(Component sender, string name)
     {
         if (!observers.TryGetValue(name, out List<Component> list)) return;

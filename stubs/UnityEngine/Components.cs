@@ -37,10 +37,7 @@ namespace UnityEngine
     }
 
     public enum LightShadows { None, Hard, Soft }
-    public class Light : Behaviour
-    {
-        public LightShadows shadows;
-    }
+    public class Light : Behaviour { }
 
     public class Material : Object
     {
